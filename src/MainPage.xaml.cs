@@ -35,7 +35,7 @@ namespace RestartPhone
         {
             // Null means no matching tile is pinned; otherwise a duplicate is refused with a
             // message.
-            ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Contains("Restart"));
+            ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Contains("parameter=tile"));
             if (tile == null)
             {
                 StandardTileData NewTileData = new StandardTileData
