@@ -160,9 +160,10 @@ namespace Microsoft.Phone.Shell
 
         public static void Create(Uri navigationUri, StandardTileData initialData)
         {
-            if (ActiveTiles.Any(tile => tile.NavigationUri.OriginalString == navigationUri.OriginalString))
+            string[] pinned = IsolatedStorageSettings.ReadLines("tiles");
+            if (pinned.Contains(navigationUri.OriginalString))
                 throw new InvalidOperationException("A tile with this uri is already pinned.");
-            IsolatedStorageSettings.WriteLines("tiles", IsolatedStorageSettings.ReadLines("tiles").Append(navigationUri.OriginalString));
+            IsolatedStorageSettings.WriteLines("tiles", pinned.Append(navigationUri.OriginalString));
             Console.WriteLine("Pinned tile \"" + initialData.Title + "\": " + navigationUri);
         }
     }
