@@ -88,8 +88,9 @@ namespace RestartPhone
             {
                 rebootPhone();
                 // Reached when the restart does not happen, for example a declined confirmation;
-                // the page is then left.
-                NavigationService.GoBack();
+                // the page is then left, or stays open when it is the first, as after a tile launch.
+                if (NavigationService.CanGoBack)
+                    NavigationService.GoBack();
             }
         }
 

@@ -152,6 +152,8 @@ namespace System.Windows.Navigation
     public class NavigationService
     {
         // The phone starts this one-page application afresh at each launch, so there is never a page to go back to.
+        public bool CanGoBack => false;
+
         public void GoBack()
         {
             throw new InvalidOperationException("There is no page to go back to.");

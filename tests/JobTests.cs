@@ -71,7 +71,7 @@ namespace RestartPhone.Tests
         public void TileLaunchRestartsAtOnceOnlyWhenAskingIsOff()
         {
             var declined = Run("cancel\n", TileUri);
-            Assert.Equal(1, declined.Code);
+            Assert.Equal(0, declined.Code);
             Assert.Contains(Question, declined.Output);
             Assert.DoesNotContain(Restart, declined.Output);
             Run("toggleSwitchAsk\n");
